@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+public class IrTutorial : MonoBehaviour {
+
+        private void OnMouseUpAsButton() {
+
+            SceneManager.LoadScene("Tutorial");
+
+        }
+
+    }

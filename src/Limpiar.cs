@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Limpiar : MonoBehaviour {
+
+        private void OnMouseUpAsButton() {
+
+            GameObject.Find("COLOCAR NIVEL").GetComponent<ColocarNivel>().Limpiar();
+
+        }
+
+    }

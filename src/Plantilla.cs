@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Plantilla : MonoBehaviour {
+
+	void OnMouseUpAsButton()
+    {
+        Application.OpenURL("http://www.game-server.example/iSometric.png");
+    }
+}
