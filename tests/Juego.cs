@@ -81,6 +81,11 @@ public abstract class Juego : IDisposable
 
     protected static string Hijo(string nombre, string hijo) { return O(nombre).transform.Find(hijo).GetComponent<TextMesh>().text; }
 
+    protected static string Dificultad(int nivel)
+    {
+        return O("Nivel " + nivel).transform.Find("Fondo").Find("Dificultad").GetComponent<TextMesh>().text;
+    }
+
     protected static string Marcas() { return ColocarNivel.inicio.TrimEnd('0'); }
 
     protected string Salida() { return salida.ToString(); }

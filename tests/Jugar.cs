@@ -112,7 +112,7 @@ public class Jugar : Juego
         salida.GetStringBuilder().Clear();
         Assert.True(Tocar("Puntuar 4"));
         Assert.Contains("Anuncio: video", Salida());
-        Assert.Equal("4.0", O("Nivel 1").transform.Find("Fondo").Find("Dificultad").GetComponent<TextMesh>().text);
+        Assert.Equal("4.0", Dificultad(1));
         Jugar(1);
         Trazar("P0", "P2");
         Tocar("COLOCAR NIVEL");

@@ -76,11 +76,6 @@ public class Pantallas : Juego
         Assert.True(Tocar("Nivel 2"));
     }
 
-    static string Dificultad(int nivel)
-    {
-        return O("Nivel " + nivel).transform.Find("Fondo").Find("Dificultad").GetComponent<TextMesh>().text;
-    }
-
     [Fact]
     public void J5_ElegirNivelSumaLaFase()
     {

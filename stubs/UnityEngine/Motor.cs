@@ -202,8 +202,9 @@ namespace UnityEngine
         static void Fisica()
         {
             var ahora = new HashSet<(BoxCollider2D, CircleCollider2D)>();
-            var cajas = objetos.Where(o => o.activeInHierarchy).SelectMany(o => o.componentes.OfType<BoxCollider2D>()).Where(c => c.enabled && c.isTrigger).ToList();
-            var circulos = objetos.Where(o => o.activeInHierarchy).SelectMany(o => o.componentes.OfType<CircleCollider2D>()).Where(c => c.enabled).ToList();
+            var activos = objetos.Where(o => o.activeInHierarchy).SelectMany(o => o.componentes).ToList();
+            var cajas = activos.OfType<BoxCollider2D>().Where(c => c.enabled && c.isTrigger).ToList();
+            var circulos = activos.OfType<CircleCollider2D>().Where(c => c.enabled).ToList();
             foreach (BoxCollider2D caja in cajas)
             {
                 foreach (CircleCollider2D circulo in circulos.Where(c => Solapan(caja, c)))

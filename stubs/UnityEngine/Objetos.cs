@@ -185,9 +185,9 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         public float startWidth, endWidth;
-        readonly Vector3[] posiciones = new Vector3[2];
 
-        public void SetPosition(int index, Vector3 position) { posiciones[index] = position; }
+        // Nothing is drawn, so the line's ends are not kept.
+        public void SetPosition(int index, Vector3 position) { }
     }
 
     public class TextMesh : Component
