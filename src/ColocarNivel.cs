@@ -248,9 +248,9 @@ public class ColocarNivel : MonoBehaviour {
                 EstadoJuego.superados = int.Parse(nodoJSON["niveles"]);
                 dificultad = int.Parse(nodoJSON["nivel"]);
 
-                GetComponent<BoxCollider2D>().enabled = true;
-
             }
+
+            GetComponent<BoxCollider2D>().enabled = true;
 
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -28,6 +29,7 @@ public abstract class Juego : IDisposable
         ColocarNivel.inclinadas = 0;
         Advertisement.resultado = ShowResult.Finished;
         FB.LogOut();
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
         Arrancar("niveles.json");
     }
@@ -84,6 +86,15 @@ public abstract class Juego : IDisposable
     protected static string Dificultad(int nivel)
     {
         return O("Nivel " + nivel).transform.Find("Fondo").Find("Dificultad").GetComponent<TextMesh>().text;
+    }
+
+    // A phone set to a language that writes decimals with a comma.
+    protected static void Coma()
+    {
+        CultureInfo coma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        coma.NumberFormat.NumberDecimalSeparator = ",";
+        coma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = coma;
     }
 
     protected static string Marcas() { return ColocarNivel.inicio.TrimEnd('0'); }

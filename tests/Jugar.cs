@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -100,6 +101,10 @@ public class Jugar : Juego
         Assert.Null(O("Puntuar"));
         Assert.True(Tocar("COLOCAR NIVEL"));
         Assert.NotNull(O("Puntuar 3"));
+        Jugar(1);
+        Environment.SetEnvironmentVariable("SERVIDOR", "http://127.0.0.1:" + PuertoLibre());
+        Trazar("P0", "P2");
+        Assert.True(Tocar("COLOCAR NIVEL"));
     }
 
     [Fact]

@@ -62,6 +62,9 @@ public class Pantallas : Juego
         Assert.All(new[] { 1, 2, 3, 4 }, i => Assert.Equal("nivel abierto", Sprite("Nivel " + i)));
         Assert.Equal("nivel cerrado", Sprite("Nivel 5"));
         Assert.False(Tocar("Nivel 5"));
+        Coma();
+        Escena("Niveles");
+        Assert.Equal("3,5", Dificultad(3));
     }
 
     [Fact]
@@ -73,6 +76,9 @@ public class Pantallas : Juego
         Escena("Niveles");
         Assert.Equal(new[] { "nivel superado", "nivel abierto", "nivel cerrado" }, new[] { 1, 2, 3 }.Select(i => Sprite("Nivel " + i)));
         Assert.False(Tocar("Nivel 3"));
+        Coma();
+        Escena("Niveles");
+        Assert.Equal("3,5", Dificultad(3));
         Assert.True(Tocar("Nivel 2"));
     }
 
