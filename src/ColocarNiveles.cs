@@ -72,9 +72,8 @@ public class ColocarNiveles : MonoBehaviour {
             if(!solicitud.isError) {
 
                 JSONNode nodoJSON = JSON.Parse(solicitud.downloadHandler.text);
-                JSONNode obj = JSON.Parse(solicitud.downloadHandler.text);
 
-                JSONArray nivelesJSON = obj["niveles"].AsArray;
+                JSONArray nivelesJSON = nodoJSON["niveles"].AsArray;
 
                 for(int i = 0; i < nivelesJSON.Count; i++) {
 
@@ -124,9 +123,8 @@ public class ColocarNiveles : MonoBehaviour {
             if(!solicitud.isError) {
 
                 JSONNode nodoJSON = JSON.Parse(solicitud.downloadHandler.text);
-                JSONNode obj = JSON.Parse(solicitud.downloadHandler.text);
 
-                JSONArray nivelesJSON = obj["niveles"].AsArray;
+                JSONArray nivelesJSON = nodoJSON["niveles"].AsArray;
 
                 for(int i = 0; i < nivelesJSON.Count; i++) {
 
