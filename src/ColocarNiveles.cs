@@ -79,7 +79,7 @@ public class ColocarNiveles : MonoBehaviour {
 
                     niveles[i].transform.FindChild("Fondo").gameObject.SetActive(true);
                     niveles[i].transform.FindChild("Texto").GetComponent<TextMesh>().text = nodoJSON["niveles"][i]["NIVEL"];
-                    niveles[i].transform.FindChild("Fondo").transform.FindChild("Dificultad").GetComponent<TextMesh>().text = float.Parse(nodoJSON["niveles"][i]["DIFICULTAD"], System.Globalization.CultureInfo.InvariantCulture).ToString("F1");
+                    niveles[i].transform.FindChild("Fondo").FindChild("Dificultad").GetComponent<TextMesh>().text = float.Parse(nodoJSON["niveles"][i]["DIFICULTAD"], System.Globalization.CultureInfo.InvariantCulture).ToString("F1");
 
                     if(int.Parse(nodoJSON["niveles"][i]["NIVEL"]) > 99) {
                         niveles[i].transform.FindChild("Texto").localScale = new Vector3(0.0045f, 0.005f, 1);
@@ -130,7 +130,7 @@ public class ColocarNiveles : MonoBehaviour {
 
                     niveles[i].transform.FindChild("Fondo").gameObject.SetActive(true);
                     niveles[i].transform.FindChild("Texto").GetComponent<TextMesh>().text = nodoJSON["niveles"][i]["NIVEL"];
-                    niveles[i].transform.FindChild("Fondo").transform.FindChild("Dificultad").GetComponent<TextMesh>().text = float.Parse(nodoJSON["niveles"][i]["DIFICULTAD"], System.Globalization.CultureInfo.InvariantCulture).ToString("F1");
+                    niveles[i].transform.FindChild("Fondo").FindChild("Dificultad").GetComponent<TextMesh>().text = float.Parse(nodoJSON["niveles"][i]["DIFICULTAD"], System.Globalization.CultureInfo.InvariantCulture).ToString("F1");
 
                     if(int.Parse(nodoJSON["niveles"][i]["NIVEL"]) > 99) {
                         niveles[i].transform.FindChild("Texto").localScale = new Vector3(0.0045f, 0.005f, 1);

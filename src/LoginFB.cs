@@ -156,7 +156,7 @@ public class LoginFB : MonoBehaviour
 
     void FacebookDatos(IGraphResult resultado)
     {
-        var dato = (Dictionary<string, object>)resultado.ResultDictionary;
+        var dato = resultado.ResultDictionary;
         idFacebo = dato["id"].ToString();
         userName = dato["name"].ToString();
         genero = dato["gender"].ToString();

@@ -39,7 +39,7 @@ public class Punto : MonoBehaviour {
             ColocarNivel.punto = false;
             if (ColocarNivel.puntoA == ColocarNivel.puntoB)
             {
-                Destroy(GameObject.Find("Line").gameObject);
+                Destroy(GameObject.Find("Line"));
             }
             else
             {
@@ -48,7 +48,7 @@ public class Punto : MonoBehaviour {
                 {
                     AudioSource.PlayClipAtPoint(sonido, Camera.main.transform.position, 0.5f);
                 }
-                Destroy(GameObject.Find("Line").gameObject, 0.05f);
+                Destroy(GameObject.Find("Line"), 0.05f);
             }
             activo = false;
         }

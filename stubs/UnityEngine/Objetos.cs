@@ -49,8 +49,6 @@ namespace UnityEngine
             Motor.objetos.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeInHierarchy
         {
             get { return activo && !destruido && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
