@@ -24,22 +24,15 @@ namespace UnityEngine
 
     public class WWW
     {
-        readonly byte[] bytes = new byte[0];
-        public string text = "";
+        public string text;
 
         public WWW(string url)
         {
-            bytes = Networking.UnityWebRequest.Enviar(new HttpRequestMessage(HttpMethod.Get, Networking.UnityWebRequest.Destino(url))) ?? bytes;
-            text = System.Text.Encoding.UTF8.GetString(bytes);
+            text = System.Text.Encoding.UTF8.GetString(Networking.UnityWebRequest.Enviar(new HttpRequestMessage(HttpMethod.Get, Networking.UnityWebRequest.Destino(url))) ?? new byte[0]);
         }
 
-        // Reads the size of a PNG from its header into the texture.
-        public void LoadImageIntoTexture(Texture2D texture)
-        {
-            if (bytes.Length < 24) { return; }
-            texture.width = (bytes[16] << 24) | (bytes[17] << 16) | (bytes[18] << 8) | bytes[19];
-            texture.height = (bytes[20] << 24) | (bytes[21] << 16) | (bytes[22] << 8) | bytes[23];
-        }
+        // Nothing is drawn, so the image is not decoded.
+        public void LoadImageIntoTexture(Texture2D texture) { }
     }
 }
 
